@@ -17,7 +17,7 @@ public class Policy : MonoBehaviour
     /// </summary>
     public Acount account = Acount.None;
     [SerializeField] private int MainMenuSceneNumber;
-    [SerializeField] private int MainMenuSceneName;
+    [SerializeField] private string MainMenuSceneName;
     [SerializeField] private bool CallSceneWithName;
 
 

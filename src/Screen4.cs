@@ -337,9 +337,7 @@ public class Screen4 : MonoBehaviour
                                         count++;
                                     }
 
-                                    // This bar uses a divisor of 20 where the path above uses 50;
-                                    // from 20 pieces on, the fill is 1 or more.
-                                    GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount((float)count / 20, 0.5f);
+                                    GameObject.Find("InnerBar").GetComponent<Image>().DOFillAmount((float)count / 50, 0.5f);
                                     GameObject.Find("SlimePunch").GetComponent<AudioSource>().Play();
                                 }
                                 else

@@ -324,17 +324,16 @@ public class SlimeScene2 : MonoBehaviour
         handHits = false;
     }
     /// <summary>
-    /// The counter rises before it is used as an index, so this shows Mixanim[1] to Mixanim[8].
-    /// That needs at least nine frames. It shares the counter with HandHit, so each call uses up
-    /// one of the eight steps.
+    /// Shows Mixanim[0] to Mixanim[7], as HandHit does. It shares the counter with HandHit, so
+    /// each call uses up one of the eight steps.
     /// </summary>
     public void ChangeImage()
     {
 
         if (HandHitCount < 8)
         {
-            HandHitCount += 1;
             GameObject.Find("MBMix").GetComponent<SpriteRenderer>().sprite = Mixanim[HandHitCount];
+            HandHitCount += 1;
         }
 
     }
