@@ -1,0 +1,7 @@
+/// <summary>
+/// What MixerDrag does once mixing finishes: slide nextItem to itemPos, send MethodName to reciverObject, or neither.
+/// </summary>
+public enum ObjectCall
+{
+    action, MethodCall, none
+}

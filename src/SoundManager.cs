@@ -1,0 +1,68 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays the clips that Resources holds by name: sound effects on one source, music looping on another. Its object is
+/// made on first use and kept across scene loads.
+/// </summary>
+public class SoundManager : MonoBehaviour
+{
+    static SoundManager instance;
+    AudioSource sfx, music;
+
+    static SoundManager Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new GameObject("SoundManager").AddComponent<SoundManager>();
+                instance.sfx = instance.gameObject.AddComponent<AudioSource>();
+                instance.music = instance.gameObject.AddComponent<AudioSource>();
+                instance.music.loop = true;
+                DontDestroyOnLoad(instance.gameObject);
+            }
+            return instance;
+        }
+    }
+
+    public static void PlaySfx(string name)
+    {
+        PlaySfx(name, 1);
+    }
+
+    public static void PlaySfx(string name, float volume)
+    {
+        Play(Instance.sfx, Resources.Load<AudioClip>(name), volume);
+    }
+
+    public static void PlayMusic(string name)
+    {
+        Play(Instance.music, Resources.Load<AudioClip>(name), 1);
+    }
+
+    /// <summary>
+    /// Called on every drag frame, so it starts the clip only when it is not already playing.
+    /// </summary>
+    public static void PlaySfxInDrag(AudioClip clip)
+    {
+        if (!Instance.sfx.isPlaying || Instance.sfx.clip != clip)
+            Play(Instance.sfx, clip, 1);
+    }
+
+    public static void StopSfx()
+    {
+        Instance.sfx.Stop();
+    }
+
+    public static void StopSfxNow()
+    {
+        Instance.sfx.Stop();
+    }
+
+    static void Play(AudioSource source, AudioClip clip, float volume)
+    {
+        source.clip = clip;
+        source.volume = volume;
+        source.Play();
+    }
+}
