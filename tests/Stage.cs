@@ -9,7 +9,7 @@ using Xunit;
 /// <summary>
 /// Gives each test a fresh scene with a camera at z -10, and plays the engine's part as the example does.
 /// </summary>
-public abstract class Stage
+public abstract class Stage : IDisposable
 {
     protected Stage()
     {
@@ -17,6 +17,12 @@ public abstract class Stage
         GameManager.Instance = new GameManager();
         Advertisements.Instance = new Advertisements();
         Make("Camera", 0, 0, -10).AddComponent<Camera>();
+    }
+
+    /// <summary>The engine prints a script's exception and goes on; here it fails the test.</summary>
+    public void Dispose()
+    {
+        Assert.DoesNotContain(Host.Lines, line => line.StartsWith("exception"));
     }
 
     protected static GameObject Make(string name, float x = 0, float y = 0, float z = 0, GameObject parent = null)
