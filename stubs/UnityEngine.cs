@@ -170,7 +170,7 @@ namespace UnityEngine
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == count);
             if (m == null)
                 return false;
-            Guard(b.name + "." + method, () =>
+            Guard(b.GetType().Name + "." + method + " on " + b.name, () =>
             {
                 object[] args = count == 0 ? null : new[] { Convert.ChangeType(value, m.GetParameters()[0].ParameterType) };
                 if (m.Invoke(b, args) is IEnumerator routine)

@@ -104,4 +104,9 @@ public abstract class Stage : IDisposable
     {
         Assert.InRange(actual, expected - 0.01f, expected + 0.01f);
     }
+
+    protected static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.Equal(expected.ToString(), actual.ToString());
+    }
 }
