@@ -1,13 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the clips that Resources holds by name: sound effects on one source, music looping on another. Its object is
-/// made on first use and kept across scene loads.
+/// Plays the clips that Resources holds by name: sound effects, drag sounds and looping music, each on a source of its
+/// own. Its object is made on first use and kept across scene loads.
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
     static SoundManager instance;
-    AudioSource sfx, music;
+    AudioSource sfx, drag, music;
 
     static SoundManager Instance
     {
@@ -17,6 +17,7 @@ public class SoundManager : MonoBehaviour
             {
                 instance = new GameObject("SoundManager").AddComponent<SoundManager>();
                 instance.sfx = instance.gameObject.AddComponent<AudioSource>();
+                instance.drag = instance.gameObject.AddComponent<AudioSource>();
                 instance.music = instance.gameObject.AddComponent<AudioSource>();
                 instance.music.loop = true;
                 DontDestroyOnLoad(instance.gameObject);
@@ -45,18 +46,19 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public static void PlaySfxInDrag(AudioClip clip)
     {
-        if (!Instance.sfx.isPlaying || Instance.sfx.clip != clip)
-            Play(Instance.sfx, clip, 1);
+        if (!Instance.drag.isPlaying || Instance.drag.clip != clip)
+            Play(Instance.drag, clip, 1);
     }
 
     public static void StopSfx()
     {
         Instance.sfx.Stop();
+        Instance.drag.Stop();
     }
 
     public static void StopSfxNow()
     {
-        Instance.sfx.Stop();
+        StopSfx();
     }
 
     static void Play(AudioSource source, AudioClip clip, float volume)
