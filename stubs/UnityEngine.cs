@@ -68,7 +68,7 @@ namespace UnityEngine
                 b.awoken = true;
                 Call(b, "Awake", null);
             }
-            foreach (var b in Live<MonoBehaviour>().Where(b => b.enabled && !b.started))
+            foreach (var b in Live<MonoBehaviour>().Where(b => b.awoken && b.enabled && !b.started))
             {
                 b.started = true;
                 Call(b, "Start", null);
@@ -614,10 +614,7 @@ namespace UnityEngine
         public BoxCollider collider;
     }
 
-    public struct LayerMask
-    {
-        public int value;
-    }
+    public struct LayerMask { }
 
     public static class Physics
     {
