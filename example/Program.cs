@@ -94,7 +94,8 @@ static class Program
                 Frames((int)Math.Round(float.Parse(w[1]) * 60));
                 break;
             case "print":
-                Console.WriteLine(w.Length > 3 ? w[1] + " " + w[3] + ": " + Show(Get(Target(w[1], TypeNamed(w[2])), MemberOf(TypeNamed(w[2]), w[3]))) : State(Find(w[1])));
+                Type shown = w.Length > 3 ? TypeNamed(w[2]) : null;
+                Console.WriteLine(shown != null ? w[1] + " " + w[3] + ": " + Show(Get(Target(w[1], shown), MemberOf(shown, w[3]))) : State(Find(w[1])));
                 break;
             default:
                 throw new Exception("unknown command " + w[0]);
