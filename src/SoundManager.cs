@@ -33,7 +33,7 @@ public class SoundManager : MonoBehaviour
 
     public static void PlaySfx(string name, float volume)
     {
-        Play(Instance.sfx, Resources.Load<AudioClip>(name), volume);
+        Instance.sfx.PlayOneShot(Resources.Load<AudioClip>(name), volume);
     }
 
     public static void PlayMusic(string name)

@@ -24,7 +24,7 @@ namespace UnityEngine
         static readonly List<Object> doomed = new List<Object>();
         static readonly List<Routine> routines = new List<Routine>();
         static int frame;
-        static bool wasHeld;
+        internal static bool wasHeld;
         static GameObject pressed;
 
         class Routine { public MonoBehaviour owner; public IEnumerator body; public int frame; public float until; }
@@ -508,6 +508,16 @@ namespace UnityEngine
             Host.Print("sound: " + clip.name + (delay > 0 ? " in " + delay + " s" : "") + (loop ? ", looping" : ""));
         }
 
+        /// <summary>Plays the clip beside what the source already plays; Stop ends it too.</summary>
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if (clip == null)
+                return;
+            left = isPlaying ? Math.Max(left, clip.length) : clip.length;
+            isPlaying = true;
+            Host.Print("sound: " + clip.name);
+        }
+
         public void Stop()
         {
             isPlaying = false;
@@ -585,6 +595,21 @@ namespace UnityEngine
     public class BoxCollider : Behaviour
     {
         public Vector3 size = Vector3.one;
+
+        /// <summary>Tests this one box, whatever its layer.</summary>
+        public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
+        {
+            bool hits = gameObject.activeInHierarchy && Hits(ray.origin, maxDistance);
+            hit = hits ? new RaycastHit { collider = this, transform = transform } : default;
+            return hits;
+        }
+
+        internal bool Hits(Vector3 origin, float maxDistance)
+        {
+            Vector3 c = transform.position, s = Vector3.Scale(size, transform.lossyScale);
+            return enabled && Mathf.Abs(origin.x - c.x) <= Mathf.Abs(s.x) / 2 && Mathf.Abs(origin.y - c.y) <= Mathf.Abs(s.y) / 2
+                && c.z - origin.z <= maxDistance;
+        }
     }
 
     public class Camera : Behaviour
@@ -623,19 +648,14 @@ namespace UnityEngine
             return Raycast(ray.origin, ray.direction, out hit, maxDistance);
         }
 
-        /// <summary>Hits the nearest enabled BoxCollider of an active object whose box holds the ray's x,y.</summary>
+        /// <summary>Hits the nearest enabled BoxCollider of an active object whose box holds the ray's x,y, leaving out layer 2
+        /// (Ignore Raycast).</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
         {
-            var box = Host.Live<BoxCollider>().Where(b => b.enabled && Holds(b, origin) && b.transform.position.z - origin.z <= maxDistance)
+            var box = Host.Live<BoxCollider>().Where(b => b.gameObject.layer != 2 && b.Hits(origin, maxDistance))
                 .OrderBy(b => b.transform.position.z).FirstOrDefault();
             hit = new RaycastHit { collider = box, transform = box?.transform };
             return box != null;
-        }
-
-        static bool Holds(BoxCollider b, Vector3 p)
-        {
-            Vector3 c = b.transform.position, s = Vector3.Scale(b.size, b.transform.lossyScale);
-            return Mathf.Abs(p.x - c.x) <= Mathf.Abs(s.x) / 2 && Mathf.Abs(p.y - c.y) <= Mathf.Abs(s.y) / 2;
         }
     }
 
@@ -659,6 +679,16 @@ namespace UnityEngine
         public static bool GetMouseButton(int button)
         {
             return button == 0 && Host.MouseHeld;
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button == 0 && Host.MouseHeld && !Host.wasHeld;
+        }
+
+        public static bool GetMouseButtonUp(int button)
+        {
+            return button == 0 && !Host.MouseHeld && Host.wasHeld;
         }
 
         public static bool GetKey(KeyCode key)
