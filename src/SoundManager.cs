@@ -38,7 +38,7 @@ public class SoundManager : MonoBehaviour
 
     public static void PlayMusic(string name)
     {
-        Play(Instance.music, Resources.Load<AudioClip>(name), 1);
+        Play(Instance.music, Resources.Load<AudioClip>(name));
     }
 
     /// <summary>
@@ -47,7 +47,7 @@ public class SoundManager : MonoBehaviour
     public static void PlaySfxInDrag(AudioClip clip)
     {
         if (!Instance.drag.isPlaying || Instance.drag.clip != clip)
-            Play(Instance.drag, clip, 1);
+            Play(Instance.drag, clip);
     }
 
     public static void StopSfx()
@@ -61,10 +61,9 @@ public class SoundManager : MonoBehaviour
         StopSfx();
     }
 
-    static void Play(AudioSource source, AudioClip clip, float volume)
+    static void Play(AudioSource source, AudioClip clip)
     {
         source.clip = clip;
-        source.volume = volume;
         source.Play();
     }
 }

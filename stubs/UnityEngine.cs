@@ -111,14 +111,14 @@ namespace UnityEngine
 
         static void Mouse()
         {
-            if (MouseHeld && !wasHeld)
+            if (Input.GetMouseButtonDown(0))
             {
                 pressed = Physics.Raycast(Camera.main.ScreenPointToRay(MousePosition), out RaycastHit hit) ? hit.collider.gameObject : null;
                 Broadcast(pressed, "OnMouseDown", null);
             }
             else if (MouseHeld)
                 Broadcast(pressed, "OnMouseDrag", null);
-            else if (wasHeld)
+            else if (Input.GetMouseButtonUp(0))
                 Broadcast(pressed, "OnMouseUp", null);
             wasHeld = MouseHeld;
         }
