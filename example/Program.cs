@@ -159,6 +159,8 @@ static class Program
             return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
         if (type == typeof(Color))
             return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
+        if (type == typeof(LayerMask))
+            return new LayerMask { value = (int)n[0] };
         if (type.IsEnum)
             return Enum.Parse(type, text, true);
         if (type == typeof(Sprite))

@@ -34,8 +34,8 @@ public class MultiTouch : MonoBehaviour
 
 
 				// This is a 3D physics raycast of 100 units, so the draggable objects need 3D
-				// colliders.
-				if (Physics.Raycast(ray, out hit, 100.0f))
+				// colliders on a layer in TouchInputMask.
+				if (Physics.Raycast(ray, out hit, 100.0f, TouchInputMask))
 				{
 					if (transform.gameObject.transform.name == "HandL" || transform.gameObject.transform.name == "HandR")
 					{
@@ -43,9 +43,9 @@ public class MultiTouch : MonoBehaviour
 						switch (touch.phase)
 						{
 							case TouchPhase.Began:
-								// Began and Moved both map the touch at depth 11 from the camera,
-								// so the dragged object sits at that distance.
-								offset = (transform.gameObject.transform.position) - (Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, 11f)));
+								// Began and Moved both map the touch at depth 11 from the camera;
+								// the offset keeps the touched point of the object under the finger.
+								offset = (hit.transform.position) - (Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, 11f)));
 								break;
 							case TouchPhase.Moved:
 								Vector3 targetPos2 = new Vector3(touch.position.x, touch.position.y, 11f);
@@ -54,7 +54,7 @@ public class MultiTouch : MonoBehaviour
 
 								if (transform.gameObject.transform.name == "HandL" || transform.gameObject.transform.name == "HandR")
 								{
-									hit.transform.position = objPosition2;
+									hit.transform.position = objPosition2 + offset;
 								}
 								break;
 							case TouchPhase.Ended:

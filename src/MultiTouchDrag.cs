@@ -47,7 +47,7 @@ public class MultiTouchDrag : MonoBehaviour
 					swiped = true;
 				}
 			}
-			else if (touch.phase == TouchPhase.Ended)
+			else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 			{
 				// The reset lets the next touch produce another step.
 				initTouch = new Touch();

@@ -187,6 +187,8 @@ public class Screen3 : MonoBehaviour
 			Bar.SetActive(false);
 
 			BtnCall();
+
+			SoundManager.PlaySfx("SlimeBreak");
 		}
 
 		PlaySound();

@@ -55,12 +55,12 @@ public class Screen4 : MonoBehaviour
     bool showAds;
     void Update()
     {
-        // Both this call and the block below handle the same touches; the two can each add a piece
-        // in one frame.
+        // TouchInArea handles the releases when the script sits on Box1, Box2 or Box3; the block
+        // below handles the presses otherwise, so a tap adds one piece.
         TouchInArea();
         
         // Taps only count once BarActive has run and until the burst or the next Rest.
-        if(isClickSpawn)
+        if(isClickSpawn && transform.name != "Box1" && transform.name != "Box2" && transform.name != "Box3")
         {
             if (Input.touchCount > 0)
             {
@@ -285,7 +285,7 @@ public class Screen4 : MonoBehaviour
     /// </summary>
     void TouchInArea()
     {
-        if (Input.touchCount > 0)
+        if (isClickSpawn && Input.touchCount > 0)
         {
             // Keeps last frame's touch list and starts a fresh one.
             touchesOld = new GameObject[touchList.Count];

@@ -79,10 +79,10 @@ public class Screen5 : MonoBehaviour
     IEnumerator ChangeRotation()
     {
         // After 1 s the animated slime replaces MBMix3. Once deactivated, MBMix3 is no longer
-        // found by GameObject.Find.
+        // found by GameObject.Find, so a second call skips it.
         yield return new WaitForSeconds(1);
         SlimeActive.SetActive(true);
-        GameObject.Find("MBMix3").SetActive(false);
+        GameObject.Find("MBMix3")?.SetActive(false);
         // The frame is set again after activation, in case the object reset it while inactive.
         m_SpriteMesh.frame = GameManager.Instance.ItemColorSelect - 1;
         // The buttons appear 5 s after the swap.

@@ -108,7 +108,7 @@ public class SlimeScene2 : MonoBehaviour
     /// </summary>
     IEnumerator GlueHandClick()
     {
-        if (isclick == false)
+        if (isclick == false && clickClueCount < 2)
         {
             isclick = true;
             clickClueCount += 1;
@@ -143,7 +143,7 @@ public class SlimeScene2 : MonoBehaviour
     }
     IEnumerator HandWashClick()
     {
-        if (isclick == false)
+        if (isclick == false && clickcountWash < 2)
         {
             isclick = true;
             clickcountWash += 1;

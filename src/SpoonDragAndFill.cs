@@ -249,7 +249,7 @@ public class SpoonDragAndFill : MonoBehaviour
     void GoBackTheMold()
     {
         Mold.transform.DOLocalMove(new Vector3(-11, 2), 0.35f);
-        Destroy(Mold);
+        Destroy(Mold, 0.35f);
         CompleteCheck();
     }
 

@@ -227,7 +227,7 @@ public class SpoonFillMold : MonoBehaviour
     void GoBackTheMold()
     {
         Mold.transform.DOLocalMove(new Vector3(-11, 2), 0.35f);
-        Destroy(Mold);
+        Destroy(Mold, 0.35f);
         CompleteCheck();
     }
 
@@ -250,7 +250,7 @@ public class SpoonFillMold : MonoBehaviour
                 partic.Play();
                 SoundManager.PlaySfx("YeahKids");
             }
-            Destroy(gameObject.GetComponent(typeof(SpoonDragAndFill)));
+            Destroy(gameObject.GetComponent(typeof(SpoonFillMold)));
             Destroy(gameObject.GetComponent(typeof(BoxCollider)));
             transform.DOLocalMoveX(10, 1);
 

@@ -21,7 +21,7 @@ namespace UnityEngine
         public static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
-        static readonly List<Object> doomed = new List<Object>();
+        static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
         static readonly List<Routine> routines = new List<Routine>();
         static int frame;
         internal static bool wasHeld;
@@ -86,9 +86,11 @@ namespace UnityEngine
             foreach (var s in Live<AudioSource>())
                 s.Step(dt);
             Mouse();
-            foreach (var o in doomed.ToArray())
-                Kill(o);
-            doomed.Clear();
+            foreach (var d in doomed.Where(d => d.at <= Time.time + 0.0001f).ToArray())
+            {
+                Kill(d.obj);
+                doomed.Remove(d);
+            }
             Touches.Clear();
             Keys.Clear();
         }
@@ -128,9 +130,9 @@ namespace UnityEngine
             return Objects.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.components.ToArray()).OfType<T>();
         }
 
-        internal static void Doom(Object o)
+        internal static void Doom(Object o, float delay)
         {
-            doomed.Add(o);
+            doomed.Add((o, Time.time + delay));
         }
 
         static void Kill(Object o)
@@ -248,11 +250,11 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Takes effect at the end of the frame; null does nothing.</summary>
-        public static void Destroy(Object obj)
+        /// <summary>Takes effect at the end of the frame t seconds on; null does nothing.</summary>
+        public static void Destroy(Object obj, float t = 0)
         {
             if (obj != null)
-                Host.Doom(obj);
+                Host.Doom(obj, t);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -639,20 +641,29 @@ namespace UnityEngine
         public BoxCollider collider;
     }
 
-    public struct LayerMask { }
+    /// <summary>One bit a layer.</summary>
+    public struct LayerMask
+    {
+        public int value;
+
+        public static implicit operator int(LayerMask mask)
+        {
+            return mask.value;
+        }
+    }
 
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = ~4)
         {
-            return Raycast(ray.origin, ray.direction, out hit, maxDistance);
+            return Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
         }
 
-        /// <summary>Hits the nearest enabled BoxCollider of an active object whose box holds the ray's x,y, leaving out layer 2
-        /// (Ignore Raycast).</summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
+        /// <summary>Hits the nearest enabled BoxCollider of an active object on a layer in the mask whose box holds the ray's
+        /// x,y; the default mask leaves out layer 2 (Ignore Raycast).</summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = ~4)
         {
-            var box = Host.Live<BoxCollider>().Where(b => b.gameObject.layer != 2 && b.Hits(origin, maxDistance))
+            var box = Host.Live<BoxCollider>().Where(b => (layerMask >> b.gameObject.layer & 1) != 0 && b.Hits(origin, maxDistance))
                 .OrderBy(b => b.transform.position.z).FirstOrDefault();
             hit = new RaycastHit { collider = box, transform = box?.transform };
             return box != null;

@@ -22,9 +22,14 @@ public class ComponentTests : Stage
     [Fact]
     public void MultiTouchOnAHandDragsTheObjectItHits()
     {
-        Add<MultiTouch>("HandL");
+        Add<MultiTouch>("HandL").TouchInputMask = new LayerMask { value = 1 << 8 };
         var piece = Add<BoxCollider>("Piece", 1, 1);
+        piece.gameObject.layer = 8;
+        var ground = Add<BoxCollider>("Ground", 3, 3);
         Wait(0.1f);
+        Touch(TouchPhase.Began, 3, 3);
+        Touch(TouchPhase.Moved, 3.4f, 3);
+        Assert.Equal(3, ground.transform.position.x);
         Touch(TouchPhase.Began, 1, 1);
         Touch(TouchPhase.Moved, 1.3f, 1.2f);
         Near(1.3f, piece.transform.position.x);
@@ -51,6 +56,10 @@ public class ComponentTests : Stage
         Touch(TouchPhase.Began, 0, 0);
         Touch(TouchPhase.Moved, 0, -1);
         Assert.Equal(new Vector3(5, -5, 0), cube.transform.position);
+        Touch(TouchPhase.Canceled, 0, -1);
+        Touch(TouchPhase.Began, 0, 0);
+        Touch(TouchPhase.Moved, -1, 0);
+        Assert.Equal(new Vector3(0, -5, 0), cube.transform.position);
     }
 
     [Fact]

@@ -162,8 +162,12 @@ public class ScreenTests : Stage
     {
         screen.name = "Box1";
         Tapping();
-        screen.SendMessage("BarActive");
         Touch(TouchPhase.Ended, -1, -3);
+        Assert.Equal(0, GameObject.Find("JelClickSet").transform.childCount);
+        screen.SendMessage("BarActive");
+        Touch(TouchPhase.Began, -1, -3);
+        Touch(TouchPhase.Ended, -1, -3);
+        Assert.Equal(1, GameObject.Find("JelClickSet").transform.childCount);
         Near(new Vector3(-1, -3, 0), GameObject.Find("JelClickSet").transform.GetChild(0).position);
         Wait(0.6f);
         Near(1 / 50f, Fill);

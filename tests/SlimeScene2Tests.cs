@@ -73,6 +73,7 @@ public class SlimeScene2Tests : Stage
         Near(new Vector3(0.66f, 0.66f, 0.66f), Scale("BGlue"));
         Assert.Equal(2, Printed("sound: Glue"));
         Near(new Vector3(2.71f, 0.14f, 0), GameObject.Find("HWHand").transform.position);
+        scene.gameObject.SendMessage("GlueHandClick");
 
         Tap(2.71f, 0.14f);
         Wait(2.1f);
@@ -81,6 +82,7 @@ public class SlimeScene2Tests : Stage
         Near(new Vector3(0.66f, 0.66f, 0.66f), Scale("BHWash"));
         Assert.Equal(2, Printed("sound: oil"));
         Near(new Vector3(-2.71f, 0.14f, 0), GameObject.Find("SHCream").transform.position);
+        scene.gameObject.SendMessage("HandWashClick");
 
         Press(-2.71f, 0.14f);
         Wait(0.2f);

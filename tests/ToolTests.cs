@@ -155,7 +155,7 @@ public class ToolTests : Stage
         Assert.Equal(Vector3.one, spoon.BowlLayer.transform.localScale);
         Assert.Equal(1, Printed("particles: MoldParticle"));
         Assert.Equal(0, Printed(Sent));
-        Wait(1);
+        Wait(1.3f);
         Assert.True(spoon.Mold == null);
         Assert.Equal(1, Printed(Sent));
         Assert.Null(spoon.gameObject.GetComponent<SpoonDragAndFill>());
@@ -216,7 +216,7 @@ public class ToolTests : Stage
         }
         Assert.Equal(new Vector3(0, 2, 0), spoon.Mold.transform.position);
         Tap(0, 2);
-        Wait(4.1f);
+        Wait(4.4f);
         Assert.Equal(Vector3.one, spoon.BowlLayer.transform.localScale);
         Assert.True(spoon.Mold == null);
         Assert.Equal(1, Printed(Sent));
