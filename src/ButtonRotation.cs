@@ -8,18 +8,8 @@ public class ButtonRotation : MonoBehaviour
 	{
 		// Rotates first to the opposite angle, then ping-pongs linearly. With -20, starting at z
 		// 0, the button goes to +20 and swings to -20.
-		float num = this.rotationValue * -1;
-		this.gameObject.transform.Rotate(new Vector3(0, 0, num));
-		iTween.RotateTo(this.gameObject, iTween.Hash(new object[] {
-			"z",
-			this.rotationValue,
-			"time",
-			this.time,
-			"looptype",
-			iTween.LoopType.pingPong,
-			"easetype",
-			iTween.EaseType.linear
-		}));
+		this.gameObject.transform.Rotate(new Vector3(0, 0, this.rotationValue * -1));
+		iTween.RotateTo(this.gameObject, iTween.Hash("z", this.rotationValue, "time", this.time, "looptype", iTween.LoopType.pingPong, "easetype", iTween.EaseType.linear));
 	}
 	private void Update()
 	{
