@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityStandardAssets.ImageEffects;
 
 /// <summary>
 /// Moves the Bloom threshold back and forth by 0.02 per frame, only while Bloom is enabled. It
@@ -8,33 +9,33 @@ public class ValueLoops : MonoBehaviour
 {
 	void Start()
 	{
-		trash = gameObject.GetComponent<UnityStandardAssets.ImageEffects.Bloom>().bloomThreshold;
+		threshold = gameObject.GetComponent<Bloom>().bloomThreshold;
 	}
 	void Update()
 	{
-		if (gameObject.GetComponent<UnityStandardAssets.ImageEffects.Bloom>().enabled)
+		if (gameObject.GetComponent<Bloom>().enabled)
 		{
 			if (maxValue)
 			{
-				trash -= 0.02f;
-				gameObject.GetComponent<UnityStandardAssets.ImageEffects.Bloom>().bloomThreshold = trash;
-				if (trash < 0.4f)
+				threshold -= 0.02f;
+				gameObject.GetComponent<Bloom>().bloomThreshold = threshold;
+				if (threshold < 0.4f)
 				{
 					maxValue = false;
 				}
 			}
 			else
 			{
-				trash += 0.02f;
-				gameObject.GetComponent<UnityStandardAssets.ImageEffects.Bloom>().bloomThreshold = trash;
+				threshold += 0.02f;
+				gameObject.GetComponent<Bloom>().bloomThreshold = threshold;
 
-				if (trash > 0.7f)
+				if (threshold > 0.7f)
 				{
 					maxValue = true;
 				}
 			}
 		}
 	}
-	private float trash;
+	private float threshold;
 	private bool maxValue;
 }
