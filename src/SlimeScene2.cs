@@ -17,7 +17,7 @@ public class SlimeScene2 : MonoBehaviour
     public GameObject LoadingScene;
     public GameObject mixingBar;
     private int count;
-    private int clickClueCount;
+    private int clickGlueCount;
     private int clickcountWash;
     private int clickcountShave;
     private bool isclick;
@@ -44,7 +44,7 @@ public class SlimeScene2 : MonoBehaviour
         LoadingScene.SetActive(false);
         HandHitCount = 0;
         count = 0;
-        clickClueCount = 0;
+        clickGlueCount = 0;
         isclick = false;
         ShaveClick = false;
         mixingBar.SetActive(false);
@@ -108,18 +108,18 @@ public class SlimeScene2 : MonoBehaviour
     /// </summary>
     IEnumerator GlueHandClick()
     {
-        if (isclick == false && clickClueCount < 2)
+        if (isclick == false && clickGlueCount < 2)
         {
             isclick = true;
-            clickClueCount += 1;
+            clickGlueCount += 1;
             GameObject.Find("GlueHand").GetComponent<cs2dButton>().enabled = false;
 
 
-            if (clickClueCount < 3)
+            if (clickGlueCount < 3)
             {
                 // Each tap adds a third of full size: 0.33 after the first tap, 0.66 after the
                 // second.
-                GameObject.Find("BGlue").transform.DOScale(0.33f * clickClueCount, 0.5f).SetDelay(0.5f);
+                GameObject.Find("BGlue").transform.DOScale(0.33f * clickGlueCount, 0.5f).SetDelay(0.5f);
                 // Six yoyo loops is an even count, so the hand ends at its starting angle.
                 GameObject.Find("GlueHand").transform.DORotate(new Vector3(0, 0, 30), 0.3f, RotateMode.LocalAxisAdd).SetLoops(6, LoopType.Yoyo);
                 GameObject.Find("GlueParticle").GetComponent<ParticleSystem>().Play();
@@ -127,7 +127,7 @@ public class SlimeScene2 : MonoBehaviour
 
                 // The second tap ends the glue step. The glue hand leaves and the spray hand
                 // arrives. Its sound at 2.5 s is the 1.5 s delay plus the 1 s move.
-                if (clickClueCount == 2)
+                if (clickGlueCount == 2)
                 {
                     GameObject.Find("GlueHand").transform.DOLocalMove(new Vector2(-12f, 0f), 1f).SetDelay(1.5f);
                     GameObject.Find("HWHand").transform.DOLocalMove(new Vector2(2.71f, 0.14f), 1f).SetDelay(1.5f);
