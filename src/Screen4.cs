@@ -313,9 +313,6 @@ public class Screen4 : MonoBehaviour
                                 break;
 
                             case TouchPhase.Ended:
-                                Vector3 tempVect = new Vector3(touch.position.x, touch.position.y, 11);
-                                Vector3 objectPoint = Camera.main.ScreenToWorldPoint(tempVect);
-
                                 if (count < 50)
                                 {
                                     if (hit.collider.name == "Box1" || hit.collider.name == "Box2" || hit.collider.name == "Box3")
