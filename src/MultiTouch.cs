@@ -48,13 +48,11 @@ public class MultiTouch : MonoBehaviour
 								offset = (hit.transform.position) - (Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, 11f)));
 								break;
 							case TouchPhase.Moved:
-								Vector3 targetPos2 = new Vector3(touch.position.x, touch.position.y, 11f);
-								Vector3 objPosition2;
-								objPosition2 = Camera.main.ScreenToWorldPoint(targetPos2);
+								Vector3 objPosition = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, 11f));
 
 								if (transform.gameObject.transform.name == "HandL" || transform.gameObject.transform.name == "HandR")
 								{
-									hit.transform.position = objPosition2 + offset;
+									hit.transform.position = objPosition + offset;
 								}
 								break;
 							case TouchPhase.Ended:
